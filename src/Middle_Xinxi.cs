@@ -32,6 +32,7 @@ public class Middle_Xinxi : MonoBehaviour
 
     void OnEnable()
     {
+        StartCoroutine(ForplayTips());
     }
     #endregion
     #region 方法

@@ -1,4 +1,4 @@
-using RotateCard;
+using static RotateCard;
 using System.Collections.Generic;
 using UnityEngine;
 using static GameManager;

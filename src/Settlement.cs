@@ -1,4 +1,4 @@
-using RotateCard;
+using static RotateCard;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -17,7 +17,7 @@ public class Settlement : MonoBehaviour
     public Text Lv_txt;
     public Text Reward_txt;
     public Transform cos;
-    public RotateCard.RotateCard rc;
+    public RotateCard rc;
     public Guanka_UI gu;
     public GameObject adsbtn_shenli;
     public GameObject adsbtn_shibai;

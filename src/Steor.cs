@@ -10,7 +10,7 @@ public class Steor : MonoBehaviour
     public UnityEngine.UI.Text[] goodsmoney_txt=new Text[6];
     public GameObject item;
     public Transform cos;
-    public RotateCard.RotateCard rc;
+    public RotateCard rc;
     public int[] goods_id=new int [6];
     public List<int> aa;
     public List<ProbabilityType> probabilityList = new List<ProbabilityType>();

@@ -1,5 +1,5 @@
 using TMPro;
-using RotateCard;
+using static RotateCard;
 using UnityEngine;
 using UnityEngine.UI;
 
