@@ -19,12 +19,16 @@ public static class Host
         return scene;
     }
 
-    /// <summary>An active object by name, or "PARENT#N" for the N-th child of one.</summary>
+    /// <summary>An active object by name; "PARENT#N" is the N-th active child of one, "/NAME" a child by name.</summary>
     public static GameObject Find(string name)
     {
-        string[] parts = name.Split('#');
+        string[] path = name.Split('/');
+        string[] parts = path[0].Split('#');
         GameObject go = GameObject.Find(parts[0]) ?? throw new ArgumentException("no active object " + parts[0]);
-        return parts.Length > 1 ? go.transform.GetChild(int.Parse(parts[1])).gameObject : go;
+        if (parts.Length > 1) go = go.GetComponentsInChildren<Transform>().Where(t => t.parent == go.transform).ElementAt(int.Parse(parts[1])).gameObject;
+        foreach (string child in path.Skip(1))
+            go = go.GetComponentsInChildren<Transform>(true).First(t => t.name == child).gameObject;
+        return go;
     }
 
     /// <summary>Selects the object, as Unity's event system does, then clicks it.</summary>
@@ -45,9 +49,10 @@ public static class Host
     }
 
     /// <summary>Pointer down, the mouse moved up by dy over five frames with drag events, pointer up.</summary>
-    public static void Drag(string name, float dy)
+    public static void Drag(string name, float dy) => Drag(Find(name), dy);
+
+    public static void Drag(GameObject go, float dy)
     {
-        GameObject go = Find(name);
         EventTrigger trigger = go.GetComponent<EventTrigger>();
         var data = new PointerEventData { position = go.transform.position };
         Behaviour[] handlers = go.GetComponents<Behaviour>().Where(h => h.enabled).ToArray();

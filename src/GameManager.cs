@@ -105,6 +105,7 @@ public class GameManager : MonoBehaviour
         player.Statecreat();
         player.Stateshow();
         rc.Combatdeck = new List<int>(rc.deck);
+        rc.cindex = 0;
         gs = GameState.GameStart;
         rc.length = player.mycardstart_num;
         rc.cardstate = true;

@@ -252,9 +252,9 @@ public static class GameScene
         rc.Steor_cos = steor.cos.gameObject;
 
         GameObject libPanel = Go("卡牌库界面", h), deckPanel = Go("卡组界面", h), mapPanel = Go("图鉴界面", h);
-        rc.sr = Scroll("Scroll View", libPanel.transform, "卡牌库");
-        rc.sr1 = Scroll("卡组滚动", deckPanel.transform, "卡组");
-        rc.sr2 = Scroll("图鉴滚动", mapPanel.transform, "图鉴");
+        rc.sr = Scroll("Scroll View", libPanel.transform, "卡牌库列表");
+        rc.sr1 = Scroll("卡组滚动", deckPanel.transform, "卡组列表");
+        rc.sr2 = Scroll("图鉴滚动", mapPanel.transform, "图鉴列表");
         rc.co = rc.sr.content.gameObject;
         rc.co1 = rc.sr1.content.gameObject;
         rc.co2 = rc.sr2.content.gameObject;

@@ -38,6 +38,7 @@ public class UnityAdsHelper : MonoBehaviour
         else
         {
             Xinxi_ui._instance.TextShow("广告未加载成功，请检查网络并等待一会儿");
+            if (id == 0) player.id = 0;
         }
     }
 
@@ -89,6 +90,7 @@ public class UnityAdsHelper : MonoBehaviour
         {
             Debug.LogWarning("The ad did not finish due to an error.");
         }
+        if (state == 0) player.id = 0;
     }
     IEnumerator ShowBannerWhenReady()
     {
