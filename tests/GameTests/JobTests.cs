@@ -148,39 +148,35 @@ public class JobTests : GameTest
     public void BattleDrawsPlaysCancelsAndEnemyAnswers()
     {
         NewRun();
-        Own(301, 901, 201, 1, 1, 2);
+        Own(301, 901, 101);
+        pl.mpold_max = 5;
         Battle();
-        Assert.Equal(3, rc.item.Sum(c => c.GetComponent<Mycard>().cardnum));
+        Assert.Equal(new[] { 101, 301, 901 }, rc.item.Select(c => c.GetComponent<Mycard>().cardID).OrderBy(x => x));
         Assert.Equal(GameManager.GameState.RoundUpdate, gm.gs);
         Assert.Equal("20/20", Text("玩家血量"));
 
-        var card = rc.item[0].GetComponent<Mycard>();
+        var card = Hand(301);
         var at = card.transform.localPosition;
-        Host.Drag(card.gameObject, 5);
+        Play(301, 5);
         Assert.Equal(at, card.transform.localPosition);
-        Assert.Equal(3, pl.mp);
+        Assert.Equal(5, pl.mp);
+        Play(301);
+        Assert.Equal((3f, 4f), (pl.mp, GameManager.Enemycs.hp));
+        Play(901);
+        Assert.Equal((2f, 5f), (pl.mp, pl.armor));
+        Play(101);
+        Assert.Equal(1f, pl.mp);
+        Assert.Contains(pl.State, s => s.id == 101 && s.num == 1);
+        Assert.Empty(rc.item);
+        Assert.Equal(new[] { 301, 901 }, rc.Combatdeck.OrderBy(x => x));
 
-        float enemyHp = GameManager.Enemycs.hp, armor = pl.armor, hp = pl.hp;
-        int id = card.cardID;
-        var item = info.IteminfoDict[id];
-        Play(id);
-        Assert.Equal(3 - item.itemmagic, pl.mp);
-        if (item.target == 1) Assert.Equal(enemyHp - item.itemdamage, GameManager.Enemycs.hp);
-        if (id == 901) Assert.Equal(armor + 5, pl.armor);
-
-        int left = rc.Combatdeck.Count;
         Host.Click("结束回合");
         Host.Wait(5);
-        Assert.Equal(System.Math.Max(0, left - 2), rc.Combatdeck.Count);
+        Assert.Equal(2, rc.item.Count);
         Assert.True(gm.roundstate);
-        Assert.Equal(hp - 2, pl.hp);
+        Assert.Equal((20f, 3f), (pl.hp, pl.armor));
         Assert.Equal(5, GameManager.Enemycs.Combatduck.Count);
-
-        Host.Click("剩余牌组");
-        Assert.Equal(rc.Combatdeck.OrderBy(x => x), cmDeck().OrderBy(x => x));
     }
-
-    static int[] cmDeck() => GameObject.Find("牌组显示").GetComponentsInChildren<CardShow>().Select(c => c.cardid).ToArray();
 
     [Fact]
     public void WinShowsSettlementDropsUnlocksAndSaves()
@@ -217,11 +213,15 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void LossShowsFailureAndReviveAdRestoresHp()
+    public void LossShowsFailureRemainingDeckAndReviveAdRestoresHp()
     {
         NewRun();
-        Own(1, 1, 1);
+        Own(1, 1, 1, 2, 2);
         Battle();
+        Host.Click("剩余牌组");
+        var shown = GameObject.Find("牌组显示").GetComponentsInChildren<CardShow>().Select(c => c.cardid);
+        Assert.Equal(2, rc.Combatdeck.Count);
+        Assert.Equal(rc.Combatdeck.OrderBy(x => x), shown.OrderBy(x => x));
         pl.hp = 1;
         Host.Click("结束回合");
         Host.Wait(5);
