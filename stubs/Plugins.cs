@@ -5,10 +5,7 @@ using System;
 
 namespace TMPro
 {
-    public class TMP_InputField : UnityEngine.MonoBehaviour
-    {
-        public string text = "";
-    }
+    public class TMP_InputField : UnityEngine.MonoBehaviour { }
 }
 
 namespace DG.Tweening

@@ -43,10 +43,9 @@ namespace UnityEngine.UI
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue, maxValue = 1;
         [SerializeField] float m_Value;
         /// <summary>A change calls the listeners, as a player's drag does.</summary>
-        public float value { get => m_Value; set { value = Mathf.Clamp(value, minValue, maxValue); if (m_Value == value) return; m_Value = value; onValueChanged.Invoke(value); } }
+        public float value { get => m_Value; set { value = Mathf.Clamp01(value); if (m_Value == value) return; m_Value = value; onValueChanged.Invoke(value); } }
     }
     /// <summary>
     /// The content is a column (and a row) of its active children, itemSize each, seen through viewSize.
@@ -92,7 +91,6 @@ namespace UnityEngine.EventSystems
         /// <summary>The host sets it to the clicked object before invoking, as Unity does.</summary>
         public GameObject currentSelectedGameObject;
         void Awake() { current = this; }
-        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
     }
     public class BaseEventData { }
     public class PointerEventData : BaseEventData

@@ -46,7 +46,6 @@ namespace UnityEngine
     {
         [SerializeField] bool m_Enabled = true;
         public bool enabled { get => m_Enabled; set { if (m_Enabled == value) return; m_Enabled = value; if (this is MonoBehaviour mb) World.Refresh(mb); } }
-        public bool isActiveAndEnabled => m_Enabled && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -55,9 +54,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => World.StartCoroutine(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => World.StartCoroutine(this, (IEnumerator)World.Call(this, methodName), methodName);
         public void StopCoroutine(string methodName) { foreach (var c in World.coroutines.Where(c => c.owner == this && c.name == methodName)) c.done = true; }
-        public void StopAllCoroutines() { foreach (var c in World.coroutines.Where(c => c.owner == this)) c.done = true; }
         public void Invoke(string methodName, float time) => World.invokes.Add((this, methodName, Time.time + time));
-        public void CancelInvoke() => World.invokes.RemoveAll(i => i.owner == this);
     }
 
     public class GameObject : Object
@@ -65,13 +62,12 @@ namespace UnityEngine
         internal readonly List<Component> comps = new List<Component>();
         internal bool active = true;
         public Transform transform { get; }
-        public GameObject(string name = "GameObject", params Type[] components)
+        public GameObject(string name = "GameObject")
         {
             this.name = name;
             transform = new Transform { go = this };
             comps.Add(transform);
             World.objects.Add(this);
-            foreach (var t in components) AddComponent(t);
         }
         public GameObject gameObject => this;
         public bool activeSelf => active;
@@ -201,9 +197,11 @@ namespace UnityEngine
         }
         public static void Run(float seconds) { for (int i = (int)Math.Round(seconds / Time.deltaTime); i > 0; i--) Step(); }
 
-        /// <summary>Empties the world and resets the clock, so each test starts alone.</summary>
+        /// <summary>Empties the world and resets the clock, so each test starts alone. Every object is
+        /// destroyed, so a static reference left to one reads as null, as after Unity unloads a scene.</summary>
         public static void Clear()
         {
+            foreach (var g in objects) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
             Time.time = 0; Time.frameCount = 0;
             Input.mousePosition = Vector3.zero;
@@ -250,8 +248,12 @@ namespace UnityEngine
             if (o.destroyed) return;
             if (o is GameObject g)
             {
-                foreach (var c in g.GetComponentsInChildren<Component>(true)) Kill(c);
-                foreach (var ch in g.GetComponentsInChildren<Transform>(true)) { ch.go.destroyed = true; objects.Remove(ch.go); }
+                foreach (var x in g.GetComponentsInChildren<Transform>(true).Select(t => t.go).ToArray())
+                {
+                    foreach (var c in x.comps.ToArray()) Kill(c);
+                    x.destroyed = true;
+                    objects.Remove(x);
+                }
                 g.transform._parent?.children.Remove(g.transform);
                 g.transform._parent = null;
             }
@@ -399,7 +401,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public static Vector3 operator *(float d, Vector3 a) => a * d;
-        public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
         public override bool Equals(object o) => o is Vector3 v && this == v;
@@ -528,14 +529,12 @@ namespace UnityEngine
         public void SetFloat(string property, float value) => floats[property] = value;
         public float GetFloat(string property) => floats.TryGetValue(property, out var v) ? v : 0;
         public void SetColor(string property, Color value) => colors[property] = value;
-        public Color GetColor(string property) => colors.TryGetValue(property, out var v) ? v : Color.white;
     }
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public readonly List<string> triggers = new List<string>();
+        readonly List<string> triggers = new List<string>();
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
         public void SetTrigger(string name) => triggers.Add(name);
     }
     public class Animation : Behaviour { }
