@@ -1,7 +1,6 @@
 // The host: it does what the Unity player does for the scene and no more. It builds the scene, runs
 // frames on the stand-in's clock and turns typed lines into a player's clicks, drags and waits.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -10,13 +9,12 @@ using UnityEngine.UI;
 public static class Host
 {
     /// <summary>Builds the scene with the given Assets folder and runs its first frame.</summary>
-    public static GameObject Start(string dataPath)
+    public static void Start(string dataPath)
     {
         World.Clear();
         Application.dataPath = dataPath;
-        GameObject scene = GameScene.Build();
+        GameScene.Build();
         World.Step();
-        return scene;
     }
 
     /// <summary>An active object by name; "PARENT#N" is the N-th active child of one, "/NAME" a child by name.</summary>

@@ -22,8 +22,8 @@ public class iTween : MonoBehaviour
     /// <summary>A new tween of the same kind on an object replaces the one that runs there.</summary>
     static iTween Begin(GameObject target, bool color, float time)
     {
-        foreach (var t in target.GetComponentsInChildren<iTween>(true))
-            if (t.gameObject == target && t.color == color) World.DestroyNow(t);
+        foreach (var t in target.GetComponents<iTween>())
+            if (t.color == color) World.DestroyNow(t);
         var tween = target.AddComponent<iTween>();
         tween.color = color;
         tween.duration = time;
@@ -51,7 +51,7 @@ public class iTween : MonoBehaviour
     }
     public static void Stop(GameObject target)
     {
-        foreach (var t in target.GetComponentsInChildren<iTween>(true)) if (t.gameObject == target) World.DestroyNow(t);
+        foreach (var t in target.GetComponents<iTween>()) World.DestroyNow(t);
     }
 
     /// <summary>A tween ends with its object's deactivation.</summary>
