@@ -286,10 +286,8 @@ namespace UnityEngine
         internal static object Call(object target, string method)
         {
             var mi = Find(target, method) ?? throw new MissingMethodException(target.GetType().Name, method);
-            try { return mi.Invoke(target, null); }
-            catch (TargetInvocationException e) { ExceptionDispatchInfoThrow(e.InnerException); return null; }
+            return mi.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
         }
-        static void ExceptionDispatchInfoThrow(Exception e) => System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e).Throw();
         static void Send(MonoBehaviour mb, string message) { if (Find(mb, message) != null) Guard(() => Call(mb, message)); }
         /// <summary>As in Unity, an exception in a frame's call is logged and the frame goes on.</summary>
         static void Guard(Action a)
@@ -592,8 +590,7 @@ namespace UnityEngine.Events
                 var args = c.arguments.Length > 0 || !hasDynamic ? c.arguments : new[] { dynamicArgument };
                 var mi = ms.FirstOrDefault(m => m.GetParameters().Length == args.Length) ?? ms.First(m => m.GetParameters().Length == 0);
                 if (mi.GetParameters().Length == 0) args = Array.Empty<object>();
-                try { mi.Invoke(c.target, args); }
-                catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+                mi.Invoke(c.target, BindingFlags.DoNotWrapExceptions, null, args, null);
             }
         }
     }
