@@ -83,5 +83,17 @@ public class CanvasManager : MonoBehaviour
             ButtonUp(1);
         }
     }
+
+    /// <summary>
+    /// 关闭剩余牌组显示：卡牌回到对象池，下次打开重新列出
+    /// </summary>
+    public void DeckshowClose()
+    {
+        for (int j = 0; j < Deckshowcos.childCount; j++)
+        {
+            ListObjManager._instance.LibPush(Deckshowcos.GetChild(j).gameObject, false);
+        }
+        GetComponent<RotateCard>().cindex = 0;
+    }
     #endregion
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -180,15 +181,26 @@ public class GameManager : MonoBehaviour
                 else if (card.cardtype == 1 || card.cardtype == 4) player.Stateperfab_creat(card.cardID, (int)card.damage);
             }
             if ((card.remove == 0 || card.remove == 2) && !card.copy) rc.Combatdeck.Add(card.cardID);
-            gs = GameState.RoundUpdate;
-            rc.cardShow(1);
+            StartCoroutine(RoundResume(card));
         }
         else
         {
             if (enemy) player.Hp_update(-card.damage, false, physical);
             if (self && card.cardtype == 2) Enemycs.Hp_update(card.damage, false);
+            if ((card.remove == 0 || card.remove == 2) && !card.copy) Enemycs.Combatduck.Add(card.cardID);
             if (!over) Enemyplay();
         }
+    }
+
+    /// <summary>
+    /// 打出的卡牌消失完毕后回到出牌中，点亮手牌（叠放的其余卡牌也可再出）
+    /// </summary>
+    IEnumerator RoundResume(Mycard card)
+    {
+        do yield return null;
+        while (card.cardState == 22 && card.gameObject.activeSelf);
+        gs = GameState.RoundUpdate;
+        rc.cardShow(1);
     }
 
     /// <summary>
@@ -219,6 +231,7 @@ public class GameManager : MonoBehaviour
         else return;
         over = true;
         cm.UIMove(Settlementobj, Settlementobj.transform.parent.position);
+        cm.DeckshowClose();
         //回收卡牌和状态
         Player.cardobj = null;
         foreach (GameObject card in rc.item) { iTween.Stop(card); rc.Lom.Push(card, true); }

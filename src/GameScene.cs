@@ -61,7 +61,7 @@ public static class GameScene
     static ScrollRect Scroll(string name, Transform parent, string content)
     {
         ScrollRect sr = Go(name, parent, typeof(ScrollRect)).GetComponent<ScrollRect>();
-        sr.content = Go(content, sr.transform, typeof(GridLayoutGroup)).transform;
+        sr.content = Go(content, Go("Viewport", sr.transform).transform, typeof(GridLayoutGroup)).transform;
         return sr;
     }
     #endregion
@@ -253,8 +253,8 @@ public static class GameScene
 
         GameObject libPanel = Go("卡牌库界面", h), deckPanel = Go("卡组界面", h), mapPanel = Go("图鉴界面", h);
         rc.sr = Scroll("Scroll View", libPanel.transform, "卡牌库列表");
-        rc.sr1 = Scroll("卡组滚动", deckPanel.transform, "卡组列表");
-        rc.sr2 = Scroll("图鉴滚动", mapPanel.transform, "图鉴列表");
+        rc.sr1 = Scroll("Scroll View", deckPanel.transform, "卡组列表");
+        rc.sr2 = Scroll("Scroll View", mapPanel.transform, "图鉴列表");
         rc.co = rc.sr.content.gameObject;
         rc.co1 = rc.sr1.content.gameObject;
         rc.co2 = rc.sr2.content.gameObject;
@@ -321,6 +321,7 @@ public static class GameScene
         cm.cardShow_pos = Go("出牌展示", b, 0, 0).transform;
         cm.Deckshowcos = Go("牌组显示", b).transform;
         Btn("剩余牌组", b, rc, "CombatDeck");
+        Btn("关闭牌组", b, cm, "DeckshowClose");
         Btn("结束回合", b, gm, "roundEnd");
 
         pl.hp_txt = Txt("玩家血量", b);

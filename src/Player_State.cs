@@ -42,6 +42,8 @@ public class Player_State : MonoBehaviour
     {
         num += n;
         num_txt.text = num.ToString();
+        //护盾用完即消失
+        if (id == 901 && num <= 0) Remove();
     }
 
     public void Animshow()
@@ -73,6 +75,14 @@ public class Player_State : MonoBehaviour
             if (destroy_roundnum >= roundnum) break;
             while (!gm.roundstate) yield return null;
         }
+        Remove();
+    }
+
+    /// <summary>
+    /// 状态消失：移出状态列表，回到状态池
+    /// </summary>
+    public void Remove()
+    {
         List<GameObject> objs = pl ? pl.Stateprefabe_obj : em.Stateprefabe_obj;
         List<State_num> states = pl ? pl.State : em.State;
         int i = objs.IndexOf(gameObject);

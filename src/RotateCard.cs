@@ -984,7 +984,7 @@ public class RotateCard : MonoBehaviour
             for (var i = 0; i < num; i++)
             {
                 // Removes one deck copy per owned copy of the deleted card.
-                Decklist().Remove(cs.cardid);
+                Decklist().Remove(libs.cardid);
             }
             cardDeck(1);
             co.transform.parent.parent.gameObject.SetActive(true);

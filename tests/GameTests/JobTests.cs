@@ -97,6 +97,20 @@ public class JobTests : GameTest
         Host.Drag("卡牌库列表#0", 300);
         Assert.Equal(5, rc.co.GetComponentsInChildren<CardShow>().Length);
 
+        Host.Click("卡牌库列表#1/choose");
+        Assert.Equal(new[] { 2 }, rc.cardDeck1);
+        Assert.Equal("0", rc.co.GetComponentsInChildren<CardShow>()[1].Cardnum_txt.text);
+        Host.Click("卡牌库列表#0");
+        Host.Click("删除");
+        Host.Click("确定");
+        Assert.DoesNotContain(rc.librarys, l => l.cardid == 1);
+        Assert.Equal(new[] { 2 }, rc.cardDeck1);
+        Assert.True(GameObject.Find("卡牌库列表"));
+        Host.Click("卡组1");
+        Host.Click("卡组列表#0/choose");
+        Assert.Empty(rc.cardDeck1);
+
+        Host.Click("卡牌库");
         Host.Click("药水");
         Assert.Equal(new[] { 201 }, rc.co.GetComponentsInChildren<CardShow>().Select(c => c.cardid));
 
@@ -105,23 +119,8 @@ public class JobTests : GameTest
         Assert.Equal(new[] { 1, 2, 101, 201 }, shown.Select(c => c.cardid));
         Assert.Equal(0.4f, shown[2].GetComponent<Image>().color.a);
         Assert.Equal(1f, shown[1].GetComponent<Image>().color.a);
-
-        Host.Click("全部");
-        Host.Click("卡牌库");
-        Host.Click("卡牌库列表#1/choose");
-        Assert.Equal(new[] { 2 }, rc.cardDeck1);
-        Assert.Equal("0", rc.co.GetComponentsInChildren<CardShow>()[1].Cardnum_txt.text);
-        Host.Click("卡组1");
-        Host.Click("卡组列表#0/choose");
-        Assert.Empty(rc.cardDeck1);
-
-        Host.Click("卡牌库");
-        Host.Click("卡牌库列表#1/choose");
-        Host.Click("卡牌库列表#1");
-        Host.Click("删除");
-        Host.Click("确定");
-        Assert.DoesNotContain(rc.librarys, l => l.cardid == 2);
-        Assert.Empty(rc.cardDeck1);
+        Host.Drag("图鉴列表#0", 300);
+        Assert.True(rc.co2.GetComponentsInChildren<CardShow>().Length > 4);
     }
 
     [Fact]
@@ -148,8 +147,9 @@ public class JobTests : GameTest
     public void BattleDrawsPlaysCancelsAndEnemyAnswers()
     {
         NewRun();
-        Own(301, 901, 101);
+        Own(301, 901, 101, 101);
         pl.mpold_max = 5;
+        pl.mycardstart_num = 4;
         Battle();
         Assert.Equal(new[] { 101, 301, 901 }, rc.item.Select(c => c.GetComponent<Mycard>().cardID).OrderBy(x => x));
         Assert.Equal(GameManager.GameState.RoundUpdate, gm.gs);
@@ -165,8 +165,9 @@ public class JobTests : GameTest
         Play(901);
         Assert.Equal((2f, 5f), (pl.mp, pl.armor));
         Play(101);
-        Assert.Equal(1f, pl.mp);
-        Assert.Contains(pl.State, s => s.id == 101 && s.num == 1);
+        Play(101);
+        Assert.Equal(0f, pl.mp);
+        Assert.Equal(2, pl.State.Count(s => s.id == 101));
         Assert.Empty(rc.item);
         Assert.Equal(new[] { 301, 901 }, rc.Combatdeck.OrderBy(x => x));
 
@@ -175,7 +176,13 @@ public class JobTests : GameTest
         Assert.Equal(2, rc.item.Count);
         Assert.True(gm.roundstate);
         Assert.Equal((20f, 3f), (pl.hp, pl.armor));
-        Assert.Equal(5, GameManager.Enemycs.Combatduck.Count);
+        Assert.Equal(6, GameManager.Enemycs.Combatduck.Count);
+
+        var armour = pl.Stateprefabe_obj[pl.State.FindIndex(s => s.id == 901)];
+        for (int i = 0; i < 2; i++) { Host.Click("结束回合"); Host.Wait(5); }
+        Assert.Equal((19f, 0f), (pl.hp, pl.armor));
+        Assert.DoesNotContain(pl.State, s => s.id == 901);
+        Assert.False(armour.activeSelf);
     }
 
     [Fact]
@@ -222,11 +229,16 @@ public class JobTests : GameTest
         var shown = GameObject.Find("牌组显示").GetComponentsInChildren<CardShow>().Select(c => c.cardid);
         Assert.Equal(2, rc.Combatdeck.Count);
         Assert.Equal(rc.Combatdeck.OrderBy(x => x), shown.OrderBy(x => x));
+        Host.Click("关闭牌组");
+        Assert.Empty(GameObject.Find("牌组显示").GetComponentsInChildren<CardShow>());
+        Host.Click("剩余牌组");
+        Assert.Equal(2, GameObject.Find("牌组显示").GetComponentsInChildren<CardShow>().Length);
         pl.hp = 1;
         Host.Click("结束回合");
         Host.Wait(5);
         Assert.Equal("失败", Text("胜负"));
         Assert.Equal(0, pl.hp);
+        Assert.Empty(GameObject.Find("牌组显示").GetComponentsInChildren<CardShow>());
 
         Host.Click("复活");
         Assert.Equal(0, pl.hp);
