@@ -170,6 +170,8 @@ public class GameManager : MonoBehaviour
         bool physical = card.cardtype != 3;
         bool enemy = card.target == 1 || card.target == 3;
         bool self = card.target == 2 || card.target == 3;
+        //未被移除的卡牌回到出牌方的牌堆
+        if ((card.remove == 0 || card.remove == 2) && !card.copy) (card.Play ? rc.Combatdeck : Enemycs.Combatduck).Add(card.cardID);
         if (card.Play)
         {
             player.Mp_update(-card.magic);
@@ -180,14 +182,12 @@ public class GameManager : MonoBehaviour
                 else if (card.cardtype == 9) player.Stateperfab_creat(901, (int)card.damage);
                 else if (card.cardtype == 1 || card.cardtype == 4) player.Stateperfab_creat(card.cardID, (int)card.damage);
             }
-            if ((card.remove == 0 || card.remove == 2) && !card.copy) rc.Combatdeck.Add(card.cardID);
             StartCoroutine(RoundResume(card));
         }
         else
         {
             if (enemy) player.Hp_update(-card.damage, false, physical);
             if (self && card.cardtype == 2) Enemycs.Hp_update(card.damage, false);
-            if ((card.remove == 0 || card.remove == 2) && !card.copy) Enemycs.Combatduck.Add(card.cardID);
             if (!over) Enemyplay();
         }
     }
