@@ -100,7 +100,7 @@ public class Guanka_UI : MonoBehaviour
     /// </summary>
     public void Gkup(int i)
     {
-        if (Fblock[Fb + i]) return;
+        if (Fb + i < 0 || Fb + i > FbList.Count - 1 || Fblock[Fb + i]) return;
         fm.Show_null();
         if (i!=0)
         {

@@ -158,9 +158,9 @@ public class ItemInfo : MonoBehaviour
         {
             if (itemStr == itemLines[0])
                 continue;
-            else if (itemStr.Substring(0, 1) == "*")
+            else if (itemStr.StartsWith("*"))
                 continue;
-            else if (itemStr == "\r")
+            else if (itemStr.Trim() == "")
                 continue;
             string[] items = itemStr.Split(',');
             Items item = new Items();
@@ -205,7 +205,7 @@ public class ItemInfo : MonoBehaviour
         {
             string[] plots = plotStr.Split(',');
             plot plot = new plot();
-            plot.id = int.Parse(plots[0]);
+            if (!int.TryParse(plots[0], out plot.id)) continue;
             plot.icontent = plots[1];
             infoDict_plot.Add(plot.id, plot);
         }
@@ -273,7 +273,7 @@ public class ItemInfo : MonoBehaviour
         if (System.IO.Directory.Exists(fullPath))
         {
             DirectoryInfo dir = new DirectoryInfo(fullPath);
-            FileInfo[] files = dir.GetFiles("*", SearchOption.AllDirectories);
+            FileInfo[] files = dir.GetFiles("*", SearchOption.TopDirectoryOnly);
             bool up = false;
             for (int i = 0; i < files.Length; i++)
             {
@@ -333,6 +333,7 @@ public class ItemInfo : MonoBehaviour
             if (!File.Exists(Application.persistentDataPath + "/"+name))
             {
                 Xinxi_ui.SetActive(true); Xinxi_ui.GetComponent<Xinxi_ui>().text.text = "未发现存档！";
+                return;
             }
             else
             {
@@ -346,6 +347,7 @@ public class ItemInfo : MonoBehaviour
             if (!File.Exists(Application.dataPath + "/Resources/"+ name))
             {
                 Xinxi_ui.SetActive(true); Xinxi_ui.GetComponent<Xinxi_ui>().text.text = "未发现存档！";
+                return;
             }
             else
             {
@@ -387,9 +389,9 @@ public class ItemInfo : MonoBehaviour
             for (int i = 0; i < rc.cardDeck1.Count; i++)
             {
                 int a = DeckRemove(rc.cardDeck1, rc.cardDeck1[i]);
-                for (int j = a; j > 0; j--)
+                for (int j = a, id = rc.cardDeck1[i]; j > 0; j--)
                 {
-                    rc.cardDeck1.Remove(rc.cardDeck1[i]);
+                    rc.cardDeck1.Remove(id);
 
                 }
             }
@@ -400,9 +402,9 @@ public class ItemInfo : MonoBehaviour
             for (int i = 0; i < rc.cardDeck2.Count; i++)
             {
                 int a = DeckRemove(rc.cardDeck2, rc.cardDeck2[i]);
-                for (int j = a; j > 0; j--)
+                for (int j = a, id = rc.cardDeck2[i]; j > 0; j--)
                 {
-                    rc.cardDeck2.Remove(rc.cardDeck2[i]);
+                    rc.cardDeck2.Remove(id);
 
                 }
             }
@@ -413,9 +415,9 @@ public class ItemInfo : MonoBehaviour
             for (int i = 0; i < rc.cardDeck3.Count; i++)
             {
                 int a = DeckRemove(rc.cardDeck3, rc.cardDeck3[i]);
-                for (int j = a; j > 0; j--)
+                for (int j = a, id = rc.cardDeck3[i]; j > 0; j--)
                 {
-                    rc.cardDeck3.Remove(rc.cardDeck3[i]);
+                    rc.cardDeck3.Remove(id);
 
                 }
             }
@@ -426,9 +428,9 @@ public class ItemInfo : MonoBehaviour
             for (int i = 0; i < rc.cardDeck4.Count; i++)
             {
                 int a = DeckRemove(rc.cardDeck4, rc.cardDeck4[i]);
-                for (int j = a; j > 0; j--)
+                for (int j = a, id = rc.cardDeck4[i]; j > 0; j--)
                 {
-                    rc.cardDeck4.Remove(rc.cardDeck4[i]);
+                    rc.cardDeck4.Remove(id);
 
                 }
             }
@@ -437,7 +439,7 @@ public class ItemInfo : MonoBehaviour
         pl.money = save.money;
         for (int i = 0; i < gm.Renwulock.Count; i++)
         {
-            if (save.Renwulock!= null) gm.Renwulock[i] = save.Renwulock[i];
+            if (save.Renwulock!= null && i < save.Renwulock.Count) gm.Renwulock[i] = save.Renwulock[i];
         }
         if (!loadGameScene)
         {
@@ -555,11 +557,11 @@ public class ItemInfo : MonoBehaviour
             {
                 for (int j = 0; j < save.Gk_reward[i].Gk_rewards.Count; j++)
                 {
-                    Guanka_UI.Gk_rewards a = gu.Gk_Reward[i].Gk_rewards.Where(c => save.Gk_reward[i].Gk_rewards[j].cardid== gu.Gk_Reward[i].Gk_rewards[j].cardid).FirstOrDefault();
+                    Guanka_UI.Gk_rewards a = gu.Gk_Reward[i].Gk_rewards.Where(c => save.Gk_reward[i].Gk_rewards[j].cardid== c.cardid).FirstOrDefault();
                     if (a.cardid !=0)
                     {
                         a.num = save.Gk_reward[i].Gk_rewards[j].num;
-                        gu.Gk_Reward[i].Gk_rewards[j] = a;
+                        gu.Gk_Reward[i].Gk_rewards[gu.Gk_Reward[i].Gk_rewards.FindIndex(c => c.cardid == a.cardid)] = a;
                     }
                 }
             }
@@ -656,10 +658,11 @@ public class ItemInfo : MonoBehaviour
         {
             file = File.Open(Application.dataPath+ "/Resources/" + name, FileMode.Open);
         }
-        Save save = (Save)bf.Deserialize(file);
-        file.Close();
         try
         {
+            Save save = (Save)bf.Deserialize(file);
+            IteminfoDict.Clear();
+            InitItemInfoDict();
             SetGame(save, false);
             dangfull = name;
         }
@@ -667,6 +670,7 @@ public class ItemInfo : MonoBehaviour
         {
             Xinxi_ui.SetActive(true); Xinxi_ui.GetComponent<Xinxi_ui>().text.text = "读档时出错:" + e.Message;
         }
+        file.Close();
     }
 
     private int Load_show(string name)
@@ -681,17 +685,17 @@ public class ItemInfo : MonoBehaviour
         {
             file = File.Open(Application.dataPath + "/Resources/" + name, FileMode.Open);
         }
-        Save save = (Save)bf.Deserialize(file);
-        file.Close();
         int id = 0;
         try
         {
+            Save save = (Save)bf.Deserialize(file);
             id=SetGame1(save);
         }
         catch (Exception e)
         {
             Xinxi_ui.SetActive(true); Xinxi_ui.GetComponent<Xinxi_ui>().text.text = "读档时出错:" + e.Message;
         }
+        file.Close();
         return id;
     }
 
@@ -705,7 +709,7 @@ public class ItemInfo : MonoBehaviour
         if (System.IO.Directory.Exists(fullPath))
         {
             DirectoryInfo dir = new DirectoryInfo(fullPath);
-            FileInfo[] files = dir.GetFiles("*", SearchOption.AllDirectories);
+            FileInfo[] files = dir.GetFiles("*", SearchOption.TopDirectoryOnly);
             for (int i = 0; i < files.Length; i++)
             {
                 string nameStr = files[i].Name;

@@ -269,13 +269,14 @@ public class ListObjManager : MonoBehaviour
     /// <returns></returns>
     public GameObject effectPop(GameObject Effect, Vector2 v2)
     {
-        if (effectlist.Count > 0)
+        if (effectlist.Exists(c => c.name == Effect.name + "(Clone)"))
         {
-            //弹出第一个对象，并设置为激活状态
-            GameObject go = effectlist[0];
+            //弹出同一预制体的对象，放到所求位置并设置为激活状态
+            GameObject go = effectlist.Find(c => c.name == Effect.name + "(Clone)");
+            go.transform.position = v2;
             go.SetActive(true);
             //然后移除该对象
-            effectlist.RemoveAt(0);
+            effectlist.Remove(go);
             //返回取出的对象
             return go;
         }
@@ -294,15 +295,15 @@ public class ListObjManager : MonoBehaviour
     {
         if (go.activeSelf)
         {
-            //检测游戏对象池中有几个对象，少于最大缓存数量，就推入对象池
-            if (steorlist.Length <= 6)
+            //检测该位置是否已有对象，没有就推入对象池
+            if (steorlist[index] == null)
             {
                 //设置为非激活状态
                 go.SetActive(false);
                 //将对象添加至对象池
                 steorlist[index] = go;
             }
-            //如果大于对象池中缓存数量，就销毁推入的对象
+            //如果该位置已有对象，就销毁推入的对象
             else
             {
                 Destroy(go);
@@ -332,7 +333,6 @@ public class ListObjManager : MonoBehaviour
         {
             //如果对象池为空对象，就重新克隆一个对象
             GameObject A = Instantiate(GoPrefab);
-            steorlist[index] = A;
             return A;
         }
     }

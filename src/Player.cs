@@ -282,7 +282,7 @@ public class Player : MonoBehaviour
                         }
                         break;
                     case 414:
-                        damage -= State[i].num;//按照内部数值消减伤害
+                        damage += State[i].num;//按照内部数值消减伤害
                         break;
                     // 2004 runs the 112 dodge roll a second time. With both states present, each
                     // hit gets two separate one-in-ten chances.
@@ -324,7 +324,7 @@ public class Player : MonoBehaviour
                         {
                             // Half of the damage is applied back to the enemy as negative hp,
                             // before any later multipliers change it.
-                            Enemycs.Hp_update(-((float)damage / 2), true);
+                            Enemycs.Hp_update((float)damage / 2, true);
                         }
                         break;
                     case 143:
@@ -669,9 +669,9 @@ public class Player : MonoBehaviour
                 ps = Stateprefabe_obj[i].GetComponent<Player_State>();
                 if (ps.id == 117)
                 {
-                    // After clamping, damage is zero or less, so Clamp(damage, 0, …) gives 0 for
-                    // any real loss. The counter only changes when mp_max - mp is negative.
-                    ps.mpminuscount_play = ps.mpminuscount_play - Mathf.Clamp(damage, 0, mp_max - mp);//魔法消减计数器
+                    // After clamping, damage is zero or less; the counter grows by the mana actually
+                    // lost, at most the current mp.
+                    ps.mpminuscount_play = ps.mpminuscount_play - Mathf.Clamp(damage, -mp, 0);//魔法消减计数器
                 }
             }
             mp = mp + damage;

@@ -355,7 +355,7 @@ public class RotateCard : MonoBehaviour
                         //是加牌
                         cat.Cardnum(1);
                     }
-                    Combatdeck.Remove(id);
+                    if (!add) Combatdeck.Remove(id);
                 }
             }
             else
@@ -720,7 +720,7 @@ public class RotateCard : MonoBehaviour
     public void EnemyCardCreat()
     {
         //产生随机牌
-        for (var i = 0; Enemylength > i; i++)
+        for (var i = 0; Enemylength > 0; i++)
         {
             //防止牌堆无牌时程序崩溃
             if (GameManager.Enemycs.Combatduck.Count <= 0)
@@ -826,14 +826,13 @@ public class RotateCard : MonoBehaviour
             if (copy)//随机额外卡排除不能额外生成的卡牌
             {
                 combatlist.Clear();
-                // For random extra copies the candidate pool comes from the player's combat deck,
-                // not the enemy's.
-                for (int i = 0; i < Combatdeck.Count; i++)
+                // For random extra copies the candidate pool comes from the enemy's pile.
+                for (int i = 0; i < GameManager.Enemycs.Combatduck.Count; i++)
                 {
                     //检测当前卡牌是否属于额外生成
-                    if (SetId_remove(Combatdeck[i]) != 2 && SetId_remove(Combatdeck[i]) != 3)
+                    if (SetId_remove(GameManager.Enemycs.Combatduck[i]) != 2 && SetId_remove(GameManager.Enemycs.Combatduck[i]) != 3)
                     {
-                        combatlist.Add(Combatdeck[i]);
+                        combatlist.Add(GameManager.Enemycs.Combatduck[i]);
                     }
                 }
                 if (combatlist.Count == 0)
@@ -1322,9 +1321,9 @@ public class RotateCard : MonoBehaviour
 
         }
         chick = false;
-        // Advances by step, not by the widened count a, so entries examined beyond step are read
-        // again on the next page.
-        cindex += step;
+        // Advances by the widened count a, so the next page starts right after the last entry
+        // examined.
+        cindex += a;
     }
     public void Map(int type)
     {

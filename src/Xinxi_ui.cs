@@ -83,6 +83,7 @@ public class Xinxi_ui : MonoBehaviour
     {
         this.gameObject.SetActive(true);
         text.text = txtbase;
+        time = 0;
     }
 
 }

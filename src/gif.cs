@@ -22,6 +22,7 @@ public class Gif : MonoBehaviour
 
         byte[] data = new byte[stream.Length];//创建数组
         stream.Read(data, 0, (int)stream.Length);//把文件流数据读取到data中
+        stream.Close();
 
         StartCoroutine(UniGif.GetTextureListCoroutine(data, LoadGifHandler, FilterMode.Bilinear, TextureWrapMode.Clamp, false));
     }

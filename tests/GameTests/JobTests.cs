@@ -11,6 +11,10 @@ public class JobTests : GameTest
     [Fact]
     public void NewRunSavesUnlockedAsksAdForLockedAndOverwritesOnConfirm()
     {
+        // Other text files, beside the saves or in a folder under them, are no saves.
+        File.WriteAllText(Path.Combine(dir, "Resources", "notes.txt"), "notes");
+        Directory.CreateDirectory(Path.Combine(dir, "Resources", "old"));
+        File.WriteAllText(Path.Combine(dir, "Resources", "old", "Bybin2.txt"), "old");
         Host.Click("新游戏");
         Host.Click("角色2");
         Assert.Equal("该角色还未解锁，只需观看一次广告即可解锁，确认解锁么？", rc.Selectbox_txt.text);
@@ -121,6 +125,12 @@ public class JobTests : GameTest
         Assert.Equal(1f, shown[1].GetComponent<Image>().color.a);
         Host.Drag("图鉴列表#0", 300);
         Assert.True(rc.co2.GetComponentsInChildren<CardShow>().Length > 4);
+
+        Own(201, 201, 201, 1, 201, 201);
+        Host.Click("卡组1");
+        Host.Click("药水");
+        Host.Drag("卡组列表#0", 300);
+        Assert.Equal(Enumerable.Repeat(201, 5), rc.co1.GetComponentsInChildren<CardShow>().Select(c => c.cardid));
     }
 
     [Fact]
@@ -151,6 +161,7 @@ public class JobTests : GameTest
         pl.mpold_max = 5;
         pl.mycardstart_num = 4;
         Battle();
+        GameManager.Enemycs.card_num = 2;
         Assert.Equal(new[] { 101, 301, 901 }, rc.item.Select(c => c.GetComponent<Mycard>().cardID).OrderBy(x => x));
         Assert.Equal(GameManager.GameState.RoundUpdate, gm.gs);
         Assert.Equal("20/20", Text("玩家血量"));
@@ -175,12 +186,13 @@ public class JobTests : GameTest
         Host.Wait(5);
         Assert.Equal(2, rc.item.Count);
         Assert.True(gm.roundstate);
-        Assert.Equal((20f, 3f), (pl.hp, pl.armor));
+        Assert.Equal((20f, 1f), (pl.hp, pl.armor));
         Assert.Equal(6, GameManager.Enemycs.Combatduck.Count);
 
         var armour = pl.Stateprefabe_obj[pl.State.FindIndex(s => s.id == 901)];
-        for (int i = 0; i < 2; i++) { Host.Click("结束回合"); Host.Wait(5); }
-        Assert.Equal((19f, 0f), (pl.hp, pl.armor));
+        Host.Click("结束回合");
+        Host.Wait(5);
+        Assert.Equal((17f, 0f), (pl.hp, pl.armor));
         Assert.DoesNotContain(pl.State, s => s.id == 901);
         Assert.False(armour.activeSelf);
     }

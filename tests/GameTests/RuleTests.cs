@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
@@ -26,10 +29,16 @@ public class RuleTests : GameTest
         Assert.Equal(13, pl.hp);
         pl.Hp_update(-2, false, false);
         Assert.Equal(11, pl.hp);
+        pl.Stateperfab_creat(414, 1);
+        pl.Hp_update(-2, false, false);
+        Assert.Equal(10, pl.hp);
+        enemy.State.Add(new State_num { id = 2010 });
+        pl.Hp_update(-2, false, false);
+        Assert.Equal((9f, 8f), (pl.hp, enemy.hp));
 
         pl.Stateperfab_creat(2008, 20);
         pl.Hp_update(-2, false);
-        Assert.Equal(11, pl.hp);
+        Assert.Equal(9, pl.hp);
     }
 
     [Fact]
@@ -97,10 +106,12 @@ public class RuleTests : GameTest
     {
         InBattle();
         pl.Stateperfab_creat(418, 2);
+        pl.Stateperfab_creat(117, 1);
         pl.Mp_update(-1);
         Assert.Equal(3, pl.mp);
         pl.Mp_update(-3);
         Assert.Equal(2, pl.mp);
+        Assert.Equal(1, pl.Stateprefabe_obj[pl.State.FindIndex(s => s.id == 117)].GetComponent<Player_State>().mpminuscount_play);
         pl.Mp_update(5);
         Assert.Equal(3, pl.mp);
     }
@@ -247,5 +258,29 @@ public class RuleTests : GameTest
         Assert.Equal((2, 5, 9), (g.layer26_num, g.layer26_deck.Single(), g.layer26_state.Single().id));
         Assert.True(g.Renwulock[4]);
         Assert.Equal(new[] { 2, 901 }, main.GetComponent<RotateCard>().cardDeck1);
+    }
+
+    [Fact]
+    public void OlderSaveWithFewerStagesAndLocksAndExtraDeckCopiesLoads()
+    {
+        NewRun();
+        Own(2, 2, 301);
+        Host.Click("保存");
+        var bf = new BinaryFormatter();
+        global::Save save;
+        using (var f = File.OpenRead(Save)) save = (global::Save)bf.Deserialize(f);
+        save.Renwulock.RemoveAt(8);
+        save.Gk_reward.RemoveAt(save.Gk_reward.Count - 1);
+        save.Gk_reward[0].Gk_rewards[0] = new Guanka_UI.Gk_rewards { cardid = 901, num = 1, probability = 30 };
+        save.Gk_reward[0].Gk_rewards[1] = new Guanka_UI.Gk_rewards { cardid = 2, num = 2, probability = 30 };
+        save.cardDeck1 = new List<int> { 2, 301, 2, 2, 2 };
+        using (var f = File.Create(Save)) bf.Serialize(f, save);
+
+        Host.Start(dir);
+        Host.Click("读取存档");
+        Host.Click("存档项#0");
+        var main = GameObject.Find("GameManager");
+        Assert.Equal(new[] { (2, 2), (901, 1) }, main.GetComponent<GameManager>().gu.Gk_Reward[0].Gk_rewards.Select(r => (r.cardid, r.num)));
+        Assert.Equal(new[] { 301, 2, 2 }, main.GetComponent<RotateCard>().cardDeck1);
     }
 }

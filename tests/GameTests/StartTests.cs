@@ -21,5 +21,15 @@ public class StartTests : GameTest
         Assert.Equal("幽暗森林", GameObject.Find("副本名").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal("熔岩洞窟", GameObject.Find("下一副本名").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Empty(Debug.errors);
+
+        // Tables saved with a trailing newline, a blank line or a header line still load whole.
+        var tables = new GameObject("表");
+        tables.SetActive(false);
+        var again = tables.AddComponent<ItemInfo>();
+        again.itemInfoText = new TextAsset(info.itemInfoText.text + "\n");
+        again.itemInfo_enemyText = new TextAsset("id,content\n" + info.itemInfo_enemyText.text + "\n\n");
+        tables.SetActive(true);
+        Assert.Equal(info.IteminfoDict.Count, again.IteminfoDict.Count);
+        Assert.Equal(info.GetplotInfoById(2).icontent, again.GetplotInfoById(2).icontent);
     }
 }
