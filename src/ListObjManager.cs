@@ -269,10 +269,11 @@ public class ListObjManager : MonoBehaviour
     /// <returns></returns>
     public GameObject effectPop(GameObject Effect, Vector2 v2)
     {
-        if (effectlist.Exists(c => c.name == Effect.name + "(Clone)"))
+        //找出同一预制体的对象
+        GameObject go = effectlist.Find(c => c.name == Effect.name + "(Clone)");
+        if (go != null)
         {
-            //弹出同一预制体的对象，放到所求位置并设置为激活状态
-            GameObject go = effectlist.Find(c => c.name == Effect.name + "(Clone)");
+            //放到所求位置并设置为激活状态
             go.transform.position = v2;
             go.SetActive(true);
             //然后移除该对象
@@ -282,7 +283,7 @@ public class ListObjManager : MonoBehaviour
         }
         else
         {
-            //如果对象池为空对象，就重新克隆一个对象
+            //如果对象池中没有该预制体的对象，就重新克隆一个对象
             return Instantiate(Effect, v2, Quaternion.identity);
         }
     }
