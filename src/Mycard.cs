@@ -90,7 +90,7 @@ public class Mycard : MonoBehaviour
         // gm is still null on the first enable, before Start, so setup is left to Start. Later
         // enables reset a pooled card for reuse.
         if(gm==null)return;
-        transform.localScale = (Vector2)(new Vector2 (1, 1));
+        transform.localScale = new Vector2 (1, 1);
         copy=false;
         cardnum=star=0;
         foreach (var item in GetComponentsInChildren<Transform>())
@@ -322,12 +322,12 @@ public class Mycard : MonoBehaviour
 		}
         // Selection states stop here, before the drag logic.
         if(cardState==0||cardState==3||cardState==4) return;
-        if(!Play||!this.enabled||gm.gs==(GameManager.GameState.RoundMediation)) return;
+        if(!Play||!this.enabled||gm.gs==GameManager.GameState.RoundMediation) return;
 		
         SoundManager._instance.Play ("按下卡", this.transform.position, "2D");
         v3 = transform.localPosition;
         iTween.Stop(this.gameObject);
-        transform.localScale = (Vector2)(new Vector2(1.4f,1.4f));
+        transform.localScale = new Vector2(1.4f,1.4f);
         Player.card_id = cardID;
         for (int i = 0; i < rc.root.childCount; i++)
             if (rc.root.transform.GetChild(i).gameObject == this.gameObject)
@@ -342,7 +342,7 @@ public class Mycard : MonoBehaviour
 	private int posindex;
     public void buttonup()
     {
-        if (!this.enabled || this.gameObject != Player.cardobj||gm.gs==(GameManager.GameState.RoundMediation)) return ;
+        if (!this.enabled || this.gameObject != Player.cardobj||gm.gs==GameManager.GameState.RoundMediation) return ;
 		if(cardState==0||cardState==2 || (cardState==22)||cardState==3||cardState==4||!Play)
 		{
             Player.cardobj = null;
@@ -355,7 +355,7 @@ public class Mycard : MonoBehaviour
             // position and sibling order.
             if (Player.cardobj != null && Player.cardobj.transform.localPosition.y < 10)
             {
-                transform.localScale = (Vector2)(new Vector2(1, 1));
+                transform.localScale = new Vector2(1, 1);
                 transform.localPosition = v3;
                 Player.card_id = 0;
                 if (Player.cardobj)
@@ -408,7 +408,7 @@ public class Mycard : MonoBehaviour
         cardbase.material=this_ml = this.GetComponent<Image>().material = lm[1];
         if(Play)
         {
-            gm.gs=(GameManager.GameState.RoundMediation);
+            gm.gs=GameManager.GameState.RoundMediation;
             gm.roundMediation(this);
         }
         // This is set before the first yield, so Update, which only looks for state 2, does not
@@ -445,7 +445,7 @@ public class Mycard : MonoBehaviour
 					cardbase.material=null;
 					this_ml= GetComponent<Image>().material = lm[0];
 					cardState=0;
-					transform.localScale = (Vector2)(new Vector2(1, 1));
+					transform.localScale = new Vector2(1, 1);
 				}
 
                 StopCoroutine("Destroy");

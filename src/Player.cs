@@ -324,7 +324,7 @@ public class Player : MonoBehaviour
                         {
                             // Half of the damage is applied back to the enemy as negative hp,
                             // before any later multipliers change it.
-                            Enemycs.Hp_update((float)damage / 2, true);
+                            Enemycs.Hp_update(damage / 2, true);
                         }
                         break;
                     case 143:

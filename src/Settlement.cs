@@ -198,7 +198,7 @@ public class Settlement : MonoBehaviour
                 temp.ducknum++;
                 for (int i = 0; i < rc.librarys.Count; i++)
                 {
-                    if (rc.librarys[i].cardid == (int)cardid[j])
+                    if (rc.librarys[i].cardid == cardid[j])
                     {
                         rc.librarys[i] = temp;//修改卡牌库，赋值
                         break;

@@ -42,16 +42,16 @@ public class TextObj : MonoBehaviour
                 text.color = new Color(1, 1, 0, 1);
                 break;
             case "purple":
-                text.color = new Color((float)155 / 255, (float)0, 1, 1);
+                text.color = new Color((float)155 / 255, 0, 1, 1);
                 break;
             case "brown":
                 text.color = new Color((float)155 / 255, (float)80 / 255, (float)30 / 255, 1);
                 break;
             case "pink":
-                text.color = new Color(1, (float)0, 1, 1);
+                text.color = new Color(1, 0, 1, 1);
                 break;
             case "blue":
-                text.color = new Color((float)0, (float)0, 1, 1);
+                text.color = new Color(0, 0, 1, 1);
                 break;
 
 

@@ -51,24 +51,24 @@ public class UnityAdsHelper : MonoBehaviour
             switch (state)
             {
                 //一条龙解锁按键功能
-                case (0):
+                case 0:
                     // player.id must be at least 1 here, since it indexes Renwulock by id - 1. It
                     // is then reset to 0.
                     gm.Renwulock[player.id - 1] = true;//解锁后续按键并且清除上关按键
                     player.id = 0;
                     break;
                 //关卡结算获得金币翻倍
-                case (1):
+                case 1:
                     // A fixed 500 coins, whatever the level paid.
                     player.money += 500;
                     break;
                 //关卡结算获得经验翻倍
-                case (2):
+                case 2:
                     // Adds max(Lv × 8, ex_max / 5). Lv 5 with ex_max 100 gives max(40, 20) = 40.
                     player.ex += Mathf.Max(player.Lv * 8, player.ex_max / 5);
                     player.Stateshow();
                     break;
-                case (3):
+                case 3:
                     //10层的卡，看广告，直接回满血
                     player.hp = player.hp_max;
                     player.mp = player.mp_max;
@@ -76,7 +76,7 @@ public class UnityAdsHelper : MonoBehaviour
                     gm.roundAwake();
                     break;
                 //double奖励放到下面，掉落卡牌需要比较复杂！
-                case (4):
+                case 4:
                     gm.Settlementobj.GetComponent<Settlement>().Showtwo();
                     break;
             }
