@@ -79,7 +79,7 @@ public class ListObjManager : MonoBehaviour
         if (go.activeSelf)
         {
             //检测游戏对象池中有几个对象，少于最大缓存数量，就推入对象池
-            List<GameObject> a = new List<GameObject>();
+            List<GameObject> a;
             if (play)
             {
                 a = list_play;
@@ -111,7 +111,7 @@ public class ListObjManager : MonoBehaviour
     /// <returns></returns>
     public GameObject Pop(bool play)
     {
-        List<GameObject> a = new List<GameObject>();
+        List<GameObject> a;
         if (play)
         {
             a = list_play;
@@ -333,8 +333,7 @@ public class ListObjManager : MonoBehaviour
         else
         {
             //如果对象池为空对象，就重新克隆一个对象
-            GameObject A = Instantiate(GoPrefab);
-            return A;
+            return Instantiate(GoPrefab);
         }
     }
 
@@ -346,7 +345,7 @@ public class ListObjManager : MonoBehaviour
     {
         if (go.activeSelf)
         {
-            List<GameObject> a = new List<GameObject>();
+            List<GameObject> a;
             if (lib)
             {
                 a = liblist;
@@ -376,7 +375,7 @@ public class ListObjManager : MonoBehaviour
     /// <returns></returns>
     public GameObject LibPop(bool lib)
     {
-        List<GameObject> a = new List<GameObject>();
+        List<GameObject> a;
         if (lib)
         {
             a = liblist;

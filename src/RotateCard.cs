@@ -913,10 +913,9 @@ public class RotateCard : MonoBehaviour
     //从小到大排序卡片
     List<libraryes> ListLib(List<libraryes> myList)
     {
-        var result = myList;
         // Sorts in place and returns the same list.
         myList.Sort(delegate (libraryes x, libraryes y) { return x.cardid.CompareTo(y.cardid); });
-        return result;
+        return myList;
     }
     //卡牌type
     public int SetId(int id)
@@ -959,10 +958,9 @@ public class RotateCard : MonoBehaviour
     //敌人卡牌按优先级排序
     public List<GameObject> ListRandom(List<GameObject> myList)
     {
-        var result = myList;
         // Arguments are swapped so the sort is descending by priority.
         myList.Sort(delegate (GameObject y, GameObject x) { return x.GetComponent<Mycard>().priority.CompareTo(y.GetComponent<Mycard>().priority); });
-        return result;
+        return myList;
     }
     //弹窗确定
     public void SelectBox_true()
