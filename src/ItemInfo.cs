@@ -587,7 +587,7 @@ public class ItemInfo : MonoBehaviour
         SoundNum(1);
     }
 
-    private int SetGame1(Save save)
+    private int SetDangInfo(Save save)
     { 
         switch (save.playid)
         {
@@ -689,7 +689,7 @@ public class ItemInfo : MonoBehaviour
         try
         {
             Save save = (Save)bf.Deserialize(file);
-            id=SetGame1(save);
+            id=SetDangInfo(save);
         }
         catch (Exception e)
         {
@@ -758,11 +758,11 @@ public class Items
     ///</summary>
     public string itembase;
     /// <summary>
-    /// 消耗或增加的基础属性
+    /// 价格（整数文本）
     /// </summary>
     public string itemmoney;
     /// <summary>
-    /// 卡牌暴击
+    /// 魔力消耗
     /// </summary>
     public float itemmagic;
     /// <summary>

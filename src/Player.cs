@@ -72,10 +72,6 @@ public class Player : MonoBehaviour
     public Image GetHit_img; //回血掉血图片，闪白红绿
     public int DeckNumup; //套牌上限
     public int DeckNumdown; //套牌下限
-    /// <summary>
-    /// Damage reaching this point is negative, so positive breaks values increase damage and
-    /// negative ones reduce it. Positive totals are clamped to zero further down.
-    /// </summary>
     public Transform State_tr; //状态父物体
     public Transform txtcos; //伤害数值生成位置
     public Enemy Enemycs; //敌方脚本
