@@ -5,7 +5,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on, each checked where a fault would change the result.</summary>
+/// <summary>The rules that play rests on, each checked where a fault would change the result.</summary>
 public class RuleTests : GameTest
 {
     Enemy enemy => GameManager.Enemycs;

@@ -5,8 +5,8 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job, acted through the scene's buttons as a player does.</summary>
-public class JobTests : GameTest
+/// <summary>What a player does, one test each, acted through the scene's buttons.</summary>
+public class PlayTests : GameTest
 {
     [Fact]
     public void NewRunSavesUnlockedAsksAdForLockedAndOverwritesOnConfirm()
