@@ -198,8 +198,8 @@ public class Mycard : MonoBehaviour
 			// Card 5 turns orange once the enemy is at or below 20% of max hp, for example hp 20
 			// or less out of 100.
 			if(cardID==5&&GameManager.Enemycs.hp <=GameManager.Enemycs.hp_max * 0.2f)
-            this_ml.SetColor("_Color",new Color(1,0.39215686274509807843137254901961f,0,1)); 
-			else this_ml.SetColor("_Color",new Color(0,0.7490196078431372549019607843137f,0.74901960784313725490196078431373f,1));
+            this_ml.SetColor("_Color",new Color(1,(float)100 / 255,0,1)); 
+			else this_ml.SetColor("_Color",new Color(0,(float)191 / 255,(float)191 / 255,1));
 			this_ml.SetFloat("_Color_switch",1);
 			return;
 		}
